@@ -1,0 +1,18 @@
+// Stand-in for the in-app purchase object (named IAP in the menu scene). GetPrices answers the
+// menu camera with the price the host set; BuyNoAds answers unpaid: it records the attempt and
+// never calls BoughtNoAds.
+using UnityEngine;
+
+public class InAppPurchase : MonoBehaviour {
+	public string Price = string.Empty;
+	public int PurchaseAttempts;
+
+	public void GetPrices() {
+		Engine.Record("IAP GetPrices");
+		GameObject.FindWithTag("MainCamera").SendMessage("SetIAPPrices", Price);
+	}
+	public void BuyNoAds() {
+		PurchaseAttempts++;
+		Engine.Record("IAP BuyNoAds: not paid");
+	}
+}
