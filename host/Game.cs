@@ -122,8 +122,19 @@ public class Game {
 		StringBuilder sb = new StringBuilder();
 		sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "== scene {0}, time {1:F2} s", Engine.ActiveScene, Time.time));
 		foreach (GUI.Control c in GUI.Drawn) sb.AppendLine("  " + c);
-		foreach (string e in Engine.Events.Skip(printedEvents)) sb.AppendLine("> " + e);
+		List<string> events = Engine.Events.Skip(printedEvents).ToList();
 		printedEvents = Engine.Events.Count;
+		// A call made every frame (the level hides the banner each frame) is printed once a run.
+		for (int i = 0; i < events.Count;) {
+			int period = 1, repeats = 1;
+			for (int p = 1; p <= 2; p++) {
+				int n = 1;
+				while (i + (n + 1) * p <= events.Count && events.Skip(i + n * p).Take(p).SequenceEqual(events.Skip(i).Take(p))) n++;
+				if (n > 1 && n * p > repeats * period) { period = p; repeats = n; }
+			}
+			foreach (string e in events.Skip(i).Take(period)) sb.AppendLine("> " + e + (repeats > 1 ? " (x" + repeats + ")" : ""));
+			i += period * repeats;
+		}
 		return sb.ToString();
 	}
 }
