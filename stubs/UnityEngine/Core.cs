@@ -203,7 +203,7 @@ namespace UnityEngine {
 		public static readonly List<string> Events = new List<string>();
 		public static int FrameCount;
 		public static int ActiveScene;
-		static int pendingScene = -1;
+		static int pendingScene = -1, pendingFrame;
 		public static Action<int> BuildScene;
 
 		public static void Reset(string dataPath) {
@@ -289,7 +289,8 @@ namespace UnityEngine {
 			if (go.transform.parent != null && !go.transform.parent.gameObject.destroyed) go.transform.parent.children.Remove(go.transform);
 		}
 
-		internal static void LoadScene(int index) { pendingScene = index; }
+		/// <summary>As in the engine, the load is done in the next frame: this one still draws.</summary>
+		internal static void LoadScene(int index) { pendingScene = index; pendingFrame = FrameCount + 1; }
 
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static MethodInfo Method(Type t, string name) {
@@ -315,7 +316,7 @@ namespace UnityEngine {
 			catch (TargetInvocationException e) { Debug.Log(b.GetType().Name + "." + name + ": " + e.InnerException); }
 		}
 
-		/// <summary>Start, Update, coroutines, LateUpdate, OnGUI; then a pending scene load.</summary>
+		/// <summary>Start, Update, coroutines, LateUpdate, OnGUI; then a scene load asked for last frame.</summary>
 		public static void Frame() {
 			FrameCount++;
 			Time.deltaTime = (1f / 30f) * Time.timeScale;
@@ -337,7 +338,7 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in Behaviours())
 				if (Live(b) && b.enabled && b.started) { GUI.BeginCall(); Call(b, "OnGUI"); }
 			Input.EndFrame();
-			if (pendingScene >= 0) {
+			if (pendingScene >= 0 && FrameCount >= pendingFrame) {
 				int index = pendingScene;
 				pendingScene = -1;
 				foreach (GameObject go in SceneObjects().Where(o => o.transform.parent == null && !o.keptOnLoad)) DestroyTree(go);

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's scene manager (UnityEngine.SceneManagement): a load happens at
-// the end of the frame; every object not kept by DontDestroyOnLoad is destroyed and the host
+// Stand-in for the Unity engine's scene manager (UnityEngine.SceneManagement): a load is done at
+// the end of the next frame; every object not kept by DontDestroyOnLoad is destroyed and the host
 // builds the scene of that build index.
 namespace UnityEngine.SceneManagement {
 	public struct Scene {
