@@ -188,7 +188,7 @@ public static class Scenes {
 			spot.AddComponent<SKATEScript>().AllTricks = SpotTricks[s].Select(row => row.ToArray()).ToArray();
 			spots.SkateSpots[s] = spot.transform;
 		}
-		Box("Rail", "Rail", new Vector3(0, 0.25f, 20), new Vector3(0.3f, 0.5f, 12));
+		Box("Rail", "Rail", new Vector3(0, 0.25f, 18), new Vector3(0.3f, 0.5f, 12));
 		Box("Ramp", "Ramp", new Vector3(0, 1, 45), new Vector3(4, 2, 4));
 	}
 
