@@ -115,12 +115,13 @@ public class LevelTests {
 
 	[Fact]
 	public void ButtonsModeFirstPersonSkillsAndTextColourAreCarriedIn() {
-		Game game = Level.Enter(0, () => {
+		Game game = Play.Start(prefs: () => {
 			PlayerPrefs.SetInt("ControlWith", 1);
 			PlayerPrefs.SetInt("IsCamFirstPerson", 1);
 			PlayerPrefs.SetInt("Skills0", 5);
-			PlayerPrefs.SetInt("GUIColor", 2);
 		});
+		game.Run("click More..", "click Options", "click GUI Options", "click 890,504", "click 890,504", "click Save And Exit");
+		game.Run("key Escape", "key Escape", "click Play Map", "wait 0.2");
 		Assert.True(Play.Shows("Left") && Play.Shows("Right"));
 		game.Run("hold Push 4", "hold Right 0.5");
 		Assert.InRange(Level.Rider.Speed, 11.5f, 12);
