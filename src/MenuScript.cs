@@ -2252,9 +2252,6 @@ public class MenuScript : MonoBehaviour {
 		int i;
 		for (i=0;i<AllCustomizations.Length;i++)
 			(tmptrans.GetComponent(typeof(MenuToMap)) as MenuToMap).ItemNamesEnabled[i]=AllCustomizations[i].Custom[Selected[i]].name;
-		// After the loop i equals AllCustomizations.Length, so the increment puts the board shape
-		// name at index 6 when there are five parts. Index 5 is not written here.
-		i++;
 		(tmptrans.GetComponent(typeof(MenuToMap)) as MenuToMap).ItemNamesEnabled[i]=PartsBody[ActivePartsBody].name;
 		(tmptrans.GetComponent(typeof(MenuToMap)) as MenuToMap).ChallengeBoard=ChallengeBoard;
 		(tmptrans.GetComponent(typeof(MenuToMap)) as MenuToMap).GameMode=CurrentGameMode;	

@@ -661,7 +661,21 @@ public class MenuToMap : MonoBehaviour
 			if (this.GameMode == 1)
 				this.TimePlayed += Time.deltaTime;
 			if (this.GameMode == 2)
+			{
 				this.TimePlayed += Time.deltaTime;
+				// Without removed ads, the interstitial is loaded after AdLoadAfter seconds and the
+				// keep-playing break comes once TimePlayed crosses AdShowAfter.
+				if (!this.AdsRemoved)
+				{
+					if (this.TimePlayed > MenuToMap.AdLoadAfter && !this.TriedToLoadAd && this.Commercial)
+					{
+						this.Commercial.SendMessage("RequestInterstitialLoad");
+						this.TriedToLoadAd = true;
+					}
+					if (this.TimePlayed > MenuToMap.AdShowAfter && this.TimePlayed - Time.deltaTime <= MenuToMap.AdShowAfter)
+						this.StartCoroutine(this.FreeModePause(0));
+				}
+			}
 	}
 
 	public virtual void LoadProgress()

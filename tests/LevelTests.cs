@@ -154,4 +154,35 @@ public class LevelTests {
 		game.Wait(1.5f);
 		Assert.Equal(flies, Level.Rider.transform.position.z > 47);
 	}
+
+	[Fact]
+	public void TheBoardShapeChosenInTheMenuShowsOnTheRider() {
+		Game game = Play.Start();
+		game.Run("click More..", "click Customize Board", "click Board Shape", "click >", "click Back", "key Escape", "key Escape", "click Play Map", "wait 0.2");
+		Transform board = Level.Rider.transform.Find("SaltoObj/NewSkateboard3");
+		Assert.True(board.Find("Board2").gameObject.activeSelf);
+		Assert.False(board.Find("Board1").gameObject.activeSelf || board.Find("Board3").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void FreeRunBreaksForTheKeepPlayingPromptEveryHundredFiftySecondsUnlessAdsAreRemoved() {
+		Game game = Level.Enter(2);
+		game.Wait(149);
+		Assert.False(Play.Shows("Keep Playing"));
+		game.Wait(1.1f);
+		Assert.True(Play.Shows("Keep Playing") && !Level.Rider.enabled && Time.timeScale == 0);
+		game.Run("click Keep Playing");
+		Assert.True(Play.Logged("Ad RequestInterstitialShow") && Play.Shows("Click to resume game"));
+		game.Run("click Click to resume game");
+		Assert.True(Level.Rider.enabled && Time.timeScale == 1 && Play.Logged("Ad DestroyInterstitial"));
+		Engine.Events.Clear();
+		game.Wait(91);
+		Assert.True(Play.Logged("Ad RequestInterstitialLoad"));
+		game.Wait(59.2f);
+		Assert.True(Play.Shows("Keep Playing"));
+
+		game = Level.Enter(2, () => PlayerPrefs.SetInt("AdsRemoved", 1));
+		game.Wait(160);
+		Assert.False(Play.Shows("Keep Playing") || Play.Logged("Ad"));
+	}
 }
