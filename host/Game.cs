@@ -12,8 +12,10 @@ public class Game {
 	int printedEvents;
 	public bool Ended { get; private set; }
 
-	public Game(string dataPath) {
+	public Game(string dataPath, int width = 1280, int height = 720) {
 		Engine.Reset(dataPath);
+		UnityEngine.Screen.width = width;
+		UnityEngine.Screen.height = height;
 		Application.quitting = false;
 		Engine.BuildScene = Scenes.Build;
 		Scenes.Build(0);

@@ -1,5 +1,5 @@
-// dotnet run --project host [-- --data DIR]: starts the game in scene 0 and reads typed commands,
-// one a line, from standard input.
+// dotnet run --project host [-- --data DIR] [-- --screen WxH]: starts the game in scene 0 and
+// reads typed commands, one a line, from standard input.
 using System;
 using System.Globalization;
 using System.IO;
@@ -9,9 +9,16 @@ public static class Program {
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		string data = "playerdata";
-		for (int i = 0; i + 1 < args.Length; i++)
+		int width = 1280, height = 720;
+		for (int i = 0; i + 1 < args.Length; i++) {
 			if (args[i] == "--data") data = args[i + 1];
-		Game game = new Game(Path.GetFullPath(data));
+			if (args[i] == "--screen") {
+				string[] size = args[i + 1].Split('x');
+				width = int.Parse(size[0]);
+				height = int.Parse(size[1]);
+			}
+		}
+		Game game = new Game(Path.GetFullPath(data), width, height);
 		Console.Write(game.Print());
 		string line;
 		while (!game.Ended && (line = Console.ReadLine()) != null)

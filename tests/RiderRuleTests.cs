@@ -63,4 +63,18 @@ public class RiderRuleTests {
 		Assert.True(Play.Shows("Completed 0/20 Tricks") && Play.Shows("Your best S-K-A-T-E score is 3/20"));
 		Assert.Equal(3, PlayerPrefs.GetInt("SkateScoreMap1"));
 	}
+
+	[Theory]
+	[InlineData(0, true)]
+	[InlineData(1, false)]
+	public void TheChallengeSoundPlaysAndPausesUnlessMuted(int mute, bool heard) {
+		Game game = Level.Enter(0, () => PlayerPrefs.SetInt("Mute", mute));
+		Level.GrindLine(game);
+		AudioSource sounds = Level.Rider.transform.Find("Sounds").GetComponent<AudioSource>();
+		Assert.Equal(heard, sounds.isPlaying && sounds.clip.name == "Clip3");
+		game.Run("key Escape");
+		Assert.False(sounds.isPlaying);
+		game.Run("click Resume");
+		Assert.Equal(heard, sounds.isPlaying);
+	}
 }

@@ -167,7 +167,6 @@ namespace UnityEngine {
 
 	public class Coroutine {
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal object waiting;
 		internal int resumeFrame;
 		internal float resumeTime;
 		internal bool done;
