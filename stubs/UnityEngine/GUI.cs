@@ -68,8 +68,9 @@ namespace UnityEngine {
 		}
 		internal static void BeginCall() { color = Color.white; enabled = true; currentSkin = defaultSkin; }
 
-		static Control Record(string kind, Rect rect, string text, Texture texture) {
-			Control c = new Control { Kind = kind, Rect = rect, Text = texture == null ? text : null, Texture = texture != null ? texture.name : (text == null ? "(none)" : null), Color = color, Disabled = !enabled };
+		static string Name(Texture image) { return image != null ? image.name : "(none)"; }
+		static Control Record(string kind, Rect rect, string text, string texture) {
+			Control c = new Control { Kind = kind, Rect = rect, Text = text, Texture = texture, Color = color, Disabled = !enabled };
 			Drawn.Add(c);
 			return c;
 		}
@@ -77,7 +78,7 @@ namespace UnityEngine {
 		public static void Label(Rect position, string text) { Record("Label", position, text, null); }
 		public static void Label(Rect position, string text, GUIStyle style) { Record("Label", position, text, null); }
 		public static void Box(Rect position, string text) { Record("Box", position, text, null); }
-		public static void DrawTexture(Rect position, Texture image) { Record("DrawTexture", position, null, image); }
+		public static void DrawTexture(Rect position, Texture image) { Record("DrawTexture", position, null, Name(image)); }
 
 		static bool Tap(Control c) {
 			if (c.Disabled) return false;
@@ -88,7 +89,7 @@ namespace UnityEngine {
 		}
 		public static bool Button(Rect position, string text) { return Tap(Record("Button", position, text, null)); }
 		public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, text); }
-		public static bool Button(Rect position, Texture image) { return Tap(Record("Button", position, null, image)); }
+		public static bool Button(Rect position, Texture image) { return Tap(Record("Button", position, null, Name(image))); }
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return Button(position, image); }
 
 		public static bool RepeatButton(Rect position, string text) {
@@ -101,7 +102,6 @@ namespace UnityEngine {
 
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) {
 			Control c = Record("HorizontalSlider", position, null, null);
-			c.Texture = null;
 			if (!c.Disabled)
 				foreach (Vector2 p in held)
 					if (position.Contains(p))
