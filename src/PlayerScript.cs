@@ -45,8 +45,11 @@ public class PlayerScript : MonoBehaviour {
 	int IsCamFirstPerson;
 	Transform Cam;
 	int[] Skills = new int[6];
-	bool[] ShownWhileGrounded = new bool[]{true,false,false,false,true,true,false,false,true,true};
-	bool[] ShownWhileInAir = new bool[]{true,true,true,true,false,false,false,false,true,true};
+	/// <summary>
+	/// The menu's visibility tables for the ten textures; 6 and 7 follow ControlWith.
+	/// </summary>
+	bool[] ShownWhileGrounded = new bool[]{true,false,false,false,true,true,false,false,false,true};
+	bool[] ShownWhileInAir = new bool[]{true,true,true,true,false,false,false,false,false,true};
 	bool[] Held = new bool[10];
 	bool[] Pressed = new bool[10];
 	GameObject[] Rails = new GameObject[0];

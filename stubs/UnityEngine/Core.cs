@@ -320,21 +320,22 @@ namespace UnityEngine {
 			FrameCount++;
 			Time.deltaTime = (1f / 30f) * Time.timeScale;
 			Time.time += Time.deltaTime;
-			foreach (MonoBehaviour b in Behaviours())
+			List<MonoBehaviour> all = Behaviours();
+			foreach (MonoBehaviour b in all)
 				if (Live(b) && b.enabled && !b.started) { b.started = true; Call(b, "Start"); }
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in all)
 				if (Live(b) && b.enabled && b.started) Call(b, "Update");
-			foreach (MonoBehaviour b in Behaviours()) {
+			foreach (MonoBehaviour b in all) {
 				foreach (Coroutine co in b.coroutines.ToList()) {
 					if (!Live(b)) break;
 					if (co.resumeFrame <= FrameCount && Time.time >= co.resumeTime) Step(co);
 				}
 				b.coroutines.RemoveAll(c => c.done);
 			}
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in all)
 				if (Live(b) && b.enabled && b.started) Call(b, "LateUpdate");
 			GUI.BeginFrame();
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in all)
 				if (Live(b) && b.enabled && b.started) { GUI.BeginCall(); Call(b, "OnGUI"); }
 			Input.EndFrame();
 			if (pendingScene >= 0 && FrameCount >= pendingFrame) {
