@@ -108,10 +108,9 @@ namespace UnityEngine {
 		internal override bool IsGone { get { return destroyed || gameObject == null || gameObject.destroyed; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 	}
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
@@ -129,9 +128,6 @@ namespace UnityEngine {
 			}
 		}
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public Vector3 position {
 			get { return parentTransform == null ? localPosition : parentTransform.position + parentTransform.rotation * localPosition; }
@@ -144,7 +140,6 @@ namespace UnityEngine {
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Transform Find(string path) {
 			Transform t = this;
@@ -190,7 +185,6 @@ namespace UnityEngine {
 			Engine.Step(co);
 			return co;
 		}
-		public void StopAllCoroutines() { coroutines.Clear(); }
 	}
 
 	/// <summary>

@@ -25,9 +25,9 @@ namespace UnityEngine {
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight }
 
 	public struct Touch {
 		public int fingerId;
@@ -176,8 +176,7 @@ namespace UnityEngine {
 		public float volume = 1;
 		public AudioClip clip;
 		public bool isPlaying, paused;
-		public int playCount;
-		public void Play() { isPlaying = true; paused = false; playCount++; }
+		public void Play() { isPlaying = true; paused = false; }
 		public void Pause() { if (isPlaying) paused = true; isPlaying = false; }
 		public void UnPause() { if (paused) isPlaying = true; paused = false; }
 	}
