@@ -111,29 +111,31 @@ public class PlayerScript : MonoBehaviour {
 		return new Rect(Screen.width*GUIPositions[i].x,Screen.height*GUIPositions[i].y,Screen.width*GUISizes[i].x,Screen.width*GUISizes[i].y);
 	}
 	/// <summary>
-	/// Touches are tested against the drawn rects, with y flipped as the menu does.
+	/// Touches are tested against the element rects, with y flipped as the menu does; began asks
+	/// for a finger that came down this frame.
+	/// </summary>
+	bool Touching(int i,bool began){
+		for (int t=0;t<Input.touchCount;t++){
+			Touch touch=Input.GetTouch(t);
+			if (touch.phase==TouchPhase.Ended || touch.phase==TouchPhase.Canceled || (began && touch.phase!=TouchPhase.Began))
+				continue;
+			Vector2 pos=touch.position;
+			pos.y=Screen.height-pos.y;
+			if (ElementRect(i).Contains(pos))
+				return true;
+		}
+		return false;
+	}
+	/// <summary>
+	/// Only the elements shown on the ground or in the air take touches.
 	/// </summary>
 	void ReadTouches(){
 		bool[] shown=ShownWhileGrounded;
 		if (!Grounded)
 			shown=ShownWhileInAir;
 		for (int i=0;i<10;i++){
-			Held[i]=false;
-			Pressed[i]=false;
-			if (!shown[i])
-				continue;
-			for (int t=0;t<Input.touchCount;t++){
-				Touch touch=Input.GetTouch(t);
-				if (touch.phase==TouchPhase.Ended || touch.phase==TouchPhase.Canceled)
-					continue;
-				Vector2 pos=touch.position;
-				pos.y=Screen.height-pos.y;
-				if (ElementRect(i).Contains(pos)){
-					Held[i]=true;
-					if (touch.phase==TouchPhase.Began)
-						Pressed[i]=true;
-				}
-			}
+			Held[i]=shown[i] && Touching(i,false);
+			Pressed[i]=shown[i] && Touching(i,true);
 		}
 	}
 
@@ -177,7 +179,7 @@ public class PlayerScript : MonoBehaviour {
 				Move(dt);
 				foreach (GameObject ramp in Ramps)
 					if (!Over(ramp.transform,from) && Over(ramp.transform,transform.position))
-						Launch(ramp.transform,from);
+						Launch(from);
 			}
 			if (Grounded && !Manualing && PointsLabel){
 				GroundTime+=dt;
@@ -256,7 +258,7 @@ public class PlayerScript : MonoBehaviour {
 	/// Entering a ramp throws him up. Flying out keeps his forward speed; otherwise he goes up and
 	/// comes back down the ramp the way he came.
 	/// </summary>
-	void Launch(Transform ramp,Vector3 from){
+	void Launch(Vector3 from){
 		FlyingOut=Held[5];
 		if (ToFlyOut==0)
 			FlyingOut=!Held[5];
@@ -290,9 +292,9 @@ public class PlayerScript : MonoBehaviour {
 			SetHeight(Top(rail));
 			Rail=rail;
 			GrindKind=0;
-			if (Held[4])
+			if (Touching(4,false))
 				GrindKind=1;
-			if (Held[5])
+			if (Touching(5,false))
 				GrindKind=2;
 			GrindTime=0;
 			TrickName=GrindNames[GrindKind];

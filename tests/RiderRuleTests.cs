@@ -15,6 +15,15 @@ public class RiderRuleTests {
 	}
 
 	[Fact]
+	public void TheGrindIsNamedByTheButtonHeldWhenLandingOnTheRail() {
+		Game game = Level.Enter(2);
+		game.Run("hold Push 2", "click Ollie", "press 1152,424", "wait 0.8");
+		Assert.Equal("Boardslide", TrickLabel);
+		game.Run("release 1152,424", "wait 1.5");
+		Assert.True(Play.Shows("Ollie + Boardslide"));
+	}
+
+	[Fact]
 	public void ALineIsItsTricksPointsTimesTheirCountAndClosesAfterASecondOnTheGround() {
 		Game game = Level.Enter(2);
 		game.Run("hold Push 1", "click Ollie", "wait 0.9", "click Ollie", "wait 0.9");
