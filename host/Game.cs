@@ -16,7 +16,6 @@ public class Game {
 		Engine.Reset(dataPath);
 		UnityEngine.Screen.width = width;
 		UnityEngine.Screen.height = height;
-		Application.quitting = false;
 		Engine.BuildScene = Scenes.Build;
 		Scenes.Build(0);
 		Frames(2);

@@ -212,6 +212,7 @@ namespace UnityEngine {
 			Input.Clear();
 			GUI.Reset();
 			Application.persistentDataPath = dataPath;
+			Application.quitting = false;
 			PlayerPrefs.Load();
 		}
 
