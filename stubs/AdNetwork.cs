@@ -6,7 +6,6 @@ public class AdNetwork : MonoBehaviour {
 	public bool BannerRequested;
 	public bool BannerHidden;
 	public bool BannerDestroyed;
-	public bool InterstitialLoaded;
 
 	void Note(string call) {
 		Engine.Record("Ad " + call + " (banner " + (BannerDestroyed ? "destroyed" : !BannerRequested ? "none" : BannerHidden ? "hidden" : "shown") + ")");
@@ -15,7 +14,7 @@ public class AdNetwork : MonoBehaviour {
 	public void HideBanner() { BannerHidden = true; Note("HideBanner"); }
 	public void UnHideBanner() { BannerHidden = false; Note("UnHideBanner"); }
 	public void DestroySmartBanner() { BannerDestroyed = true; BannerRequested = false; Note("DestroySmartBanner"); }
-	public void RequestInterstitialLoad() { InterstitialLoaded = true; Note("RequestInterstitialLoad"); }
+	public void RequestInterstitialLoad() { Note("RequestInterstitialLoad"); }
 	public void RequestInterstitialShow() { Note("RequestInterstitialShow"); }
-	public void DestroyInterstitial() { InterstitialLoaded = false; Note("DestroyInterstitial"); }
+	public void DestroyInterstitial() { Note("DestroyInterstitial"); }
 }

@@ -5,14 +5,12 @@ using UnityEngine;
 
 public class InAppPurchase : MonoBehaviour {
 	public string Price = string.Empty;
-	public int PurchaseAttempts;
 
 	public void GetPrices() {
 		Engine.Record("IAP GetPrices");
 		GameObject.FindWithTag("MainCamera").SendMessage("SetIAPPrices", Price);
 	}
 	public void BuyNoAds() {
-		PurchaseAttempts++;
 		Engine.Record("IAP BuyNoAds: not paid");
 	}
 }

@@ -143,7 +143,6 @@ namespace UnityEngine {
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); Save(); }
 	}
 
@@ -183,7 +182,6 @@ namespace UnityEngine {
 
 	public class Rigidbody : Component {
 		public bool isKinematic;
-		public Vector3 velocity;
 	}
 
 	public class Animator : Behaviour {
