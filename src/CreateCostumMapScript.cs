@@ -36,7 +36,7 @@ public class CreateCostumMapScript : MonoBehaviour {
 		SaveLayout();
 		Loaded=false;
 		GetComponent<MenuScript>().enabled=true;
-		GetComponent<CreateCostumMapScript>().enabled=false;
+		enabled=false;
 	}
 	public void Update(){
 		if (Loaded && Input.GetKeyDown(KeyCode.Escape))

@@ -126,13 +126,14 @@ public class PlayerScript : MonoBehaviour {
 		}
 		return false;
 	}
+	bool[] Shown(){
+		return Grounded?ShownWhileGrounded:ShownWhileInAir;
+	}
 	/// <summary>
 	/// Only the elements shown on the ground or in the air take touches.
 	/// </summary>
 	void ReadTouches(){
-		bool[] shown=ShownWhileGrounded;
-		if (!Grounded)
-			shown=ShownWhileInAir;
+		bool[] shown=Shown();
 		for (int i=0;i<10;i++){
 			Held[i]=shown[i] && Touching(i,false);
 			Pressed[i]=shown[i] && Touching(i,true);
@@ -398,9 +399,7 @@ public class PlayerScript : MonoBehaviour {
 
 	public void OnGUI () {
 		GUI.skin=CustomSkin;
-		bool[] shown=ShownWhileGrounded;
-		if (!Grounded)
-			shown=ShownWhileInAir;
+		bool[] shown=Shown();
 		for (int i=0;i<10;i++)
 			if (shown[i])
 				GUI.DrawTexture(ElementRect(i),GUITextures[i]);
