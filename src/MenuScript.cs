@@ -379,7 +379,7 @@ public class MenuScript : MonoBehaviour {
 		for (int i=0;i<PlayGUIPositions.Length;i++){
 			if (i!=0)
 				str+="-";
-			str+=PlayGUIPositions[i].x+","+PlayGUIPositions[i].y;
+			str+=PlayGUIPositions[i].x.ToString(System.Globalization.CultureInfo.InvariantCulture)+","+PlayGUIPositions[i].y.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		}
 		PlayerPrefs.SetString("GUIPositions",str);
 		PlayerPrefs.SetInt("GUIColor",ActiveGUIColor);
@@ -403,8 +403,8 @@ public class MenuScript : MonoBehaviour {
 			// their current values.
 			for (int i=0;i<strs.Length;i++){
 				string[] strs2=strs[i].Split(","[0]);
-				positions[i].x=float.Parse(strs2[0]);
-				positions[i].y=float.Parse(strs2[1]);
+				positions[i].x=float.Parse(strs2[0],System.Globalization.CultureInfo.InvariantCulture);
+				positions[i].y=float.Parse(strs2[1],System.Globalization.CultureInfo.InvariantCulture);
 			}
 			for (int i=0;i<strs.Length;i++){
 				PlayGUIPositions[i]=positions[i];
@@ -1876,7 +1876,6 @@ public class MenuScript : MonoBehaviour {
 						GUI.skin.label.fontSize=(int)(Screen.width*0.025f);
 						GUI.Label(new Rect(Screen.width*PlayGUIPositions[14].x,Screen.height*PlayGUIPositions[14].y,Screen.width*PlayGUISizes[14].x,Screen.height*PlayGUISizes[14].y),"Trick Line");
 						GUI.skin.label.fontSize=(int)(Screen.width*0.028f);
-						tmpanchor=GUI.skin.label.alignment;
 						GUI.skin.label.alignment=TextAnchor.UpperCenter;
 						GUI.Label(new Rect(Screen.width*PlayGUIPositions[15].x,Screen.height*PlayGUIPositions[15].y,Screen.width*PlayGUISizes[15].x,Screen.height*PlayGUISizes[15].y),"Bonuses");
 						GUI.skin.label.alignment=tmpanchor;GUI.skin.label.alignment=tmpanchor;
@@ -2272,7 +2271,7 @@ public class MenuScript : MonoBehaviour {
 		string[] items=val.Split(","[0]);
 		Color tmpc=new Color();
 		for (int i=0;i<4;i++)
-			tmpc[i]=float.Parse(items[i]);
+			tmpc[i]=float.Parse(items[i],System.Globalization.CultureInfo.InvariantCulture);
 		
 		return tmpc;
 	}	

@@ -336,6 +336,7 @@ public class MenuToMap : MonoBehaviour
 		this.HighestTrick = 0;
 		this.FallenDownTimes = 0;
 		this.BestTrickLine = 0;
+		this.ChallengePointsAll = 0;
 		this.TriedToLoadAd = false;
 		this.ShowAd = false;
 		this.Exitting = false;

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class LevelTests {
@@ -34,6 +35,22 @@ public class LevelTests {
 		game.Run("click Back to menu", "wait 0.1", "click More..", "click Challenges");
 		Assert.Equal(0, Engine.ActiveScene);
 		Assert.True(Play.Shows("Land a combo of 1500 points"));
+	}
+
+	[Fact]
+	public void ARestartedScoreRunAddsOnlyItsOwnChallengePoints() {
+		Game game = Level.Enter(0);
+		Level.GrindLine(game);
+		game.Wait(150);
+		int saved = PlayerPrefs.GetInt("AccPoints");
+		MenuToMap carrier = Level.Carrier;
+		carrier.InitializeThis();
+		SceneManager.LoadScene(1);
+		game.Frames(1);
+		carrier.StartCoroutine(carrier.Start());
+		game.Wait(151);
+		Assert.True(Play.Shows("Continue"));
+		Assert.Equal(saved, PlayerPrefs.GetInt("AccPoints"));
 	}
 
 	[Fact]

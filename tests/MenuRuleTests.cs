@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -10,6 +11,25 @@ public class MenuRuleTests {
 		Color c = new Color(1, 0.5f, 0.25f, 0.75f);
 		Assert.Equal("RGBA(1.000, 0.500, 0.250, 0.750)", c.ToString());
 		Assert.Equal(c, Play.Menu.StringToColor(c.ToString()));
+	}
+
+	[Fact]
+	public void TheLayoutAndColoursReadBackOnADecimalCommaDevice() {
+		CultureInfo device = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			string data = Play.NewData();
+			Game game = Play.Start(data);
+			game.Run("click More..", "click Options", "click GUI Options", "click Move GUI Objects", "drag 200,500 300,400", "key Escape");
+			Rect moved = Play.Drawn("Push").Rect;
+			game.Run("click Save And Exit");
+			game = Play.Start(data);
+			game.Run("click More..", "click Options", "click GUI Options");
+			Assert.Equal(moved, Play.Drawn("Push").Rect);
+			Color c = new Color(1, 0.5f, 0.25f, 0.75f);
+			Assert.Equal(c, Play.Menu.StringToColor(c.ToString()));
+		}
+		finally { CultureInfo.CurrentCulture = device; }
 	}
 
 	[Fact]
