@@ -196,7 +196,7 @@ public class MenuScript : MonoBehaviour {
 			GameObject ad=GameObject.Find("AdPfb(Clone)");
 			
 			if (!ad)
-				Commercial=(GameObject.Instantiate(AdPfb,transform.position,transform.rotation)as GameObject).transform;
+				Commercial=GameObject.Instantiate(AdPfb,transform.position,transform.rotation).transform;
 			else
 				Commercial=ad.transform;
 			
@@ -1058,12 +1058,12 @@ public class MenuScript : MonoBehaviour {
 		CamDamping=PlayerPrefs.GetFloat("CamDamping");
 		
 		followobj=Model.Find("CamPos");
-		(transform.GetComponent(typeof(SmoothFollow)) as SmoothFollow).enabled=true;
-		(transform.GetComponent(typeof(SmoothFollow)) as SmoothFollow).target=followobj;
-		(transform.GetComponent(typeof(SmoothFollow)) as SmoothFollow).distance=CamDistance;
-		(transform.GetComponent(typeof(SmoothFollow)) as SmoothFollow).height=CamHeight;
-		(transform.GetComponent(typeof(SmoothFollow)) as SmoothFollow).heightDamping=CamDamping;
-		(transform.GetComponent(typeof(SmoothFollow)) as SmoothFollow).rotationDamping=CamDamping;
+		transform.GetComponent<SmoothFollow>().enabled=true;
+		transform.GetComponent<SmoothFollow>().target=followobj;
+		transform.GetComponent<SmoothFollow>().distance=CamDistance;
+		transform.GetComponent<SmoothFollow>().height=CamHeight;
+		transform.GetComponent<SmoothFollow>().heightDamping=CamDamping;
+		transform.GetComponent<SmoothFollow>().rotationDamping=CamDamping;
 	}
 	/// <summary>
 	/// Without save, the slider values are dropped; the next StartCamOptions reloads them from
@@ -1077,7 +1077,7 @@ public class MenuScript : MonoBehaviour {
 			PlayerPrefs.SetFloat("CamHeight",CamHeight);
 			PlayerPrefs.SetFloat("CamDamping",CamDamping);
 		}
-		(transform.GetComponent(typeof(SmoothFollow)) as SmoothFollow).enabled=false;
+		transform.GetComponent<SmoothFollow>().enabled=false;
 		transform.position=CamStartPos;
 		transform.eulerAngles=CamStartRot;
 		Model.eulerAngles=new Vector3(0,180,0);
@@ -1339,10 +1339,10 @@ public class MenuScript : MonoBehaviour {
 						tmppos+=Model.right*CamTargetX;	
 						followobj.position=tmppos;
 						
-						(transform.GetComponent(typeof(SmoothFollow)) as SmoothFollow).distance=CamDistance;
-						(transform.GetComponent(typeof(SmoothFollow)) as SmoothFollow).height=CamHeight;
-						(transform.GetComponent(typeof(SmoothFollow)) as SmoothFollow).heightDamping=CamDamping;
-						(transform.GetComponent(typeof(SmoothFollow)) as SmoothFollow).rotationDamping=CamDamping;
+						transform.GetComponent<SmoothFollow>().distance=CamDistance;
+						transform.GetComponent<SmoothFollow>().height=CamHeight;
+						transform.GetComponent<SmoothFollow>().heightDamping=CamDamping;
+						transform.GetComponent<SmoothFollow>().rotationDamping=CamDamping;
 						
 						GUI.Label(new Rect(Screen.width*0.55f,Screen.height*0.25f,Screen.width*0.3f,Screen.height*0.2f),"Drag your finger here to see the damping effect.");
 						
@@ -2246,20 +2246,20 @@ public class MenuScript : MonoBehaviour {
 	/// banner to the map scene.
 	/// </summary>
 	public void SpawnMenuToMap(){
-		Transform tmptrans=(GameObject.Instantiate(MenuToMapPfb,transform.position,transform.rotation)as GameObject).transform;
+		Transform tmptrans=GameObject.Instantiate(MenuToMapPfb,transform.position,transform.rotation).transform;
 		DontDestroyOnLoad(tmptrans);
 		int i;
 		for (i=0;i<AllCustomizations.Length;i++)
-			(tmptrans.GetComponent(typeof(MenuToMap)) as MenuToMap).ItemNamesEnabled[i]=AllCustomizations[i].Custom[Selected[i]].name;
-		(tmptrans.GetComponent(typeof(MenuToMap)) as MenuToMap).ItemNamesEnabled[i]=PartsBody[ActivePartsBody].name;
-		(tmptrans.GetComponent(typeof(MenuToMap)) as MenuToMap).ChallengeBoard=ChallengeBoard;
-		(tmptrans.GetComponent(typeof(MenuToMap)) as MenuToMap).GameMode=CurrentGameMode;	
-		(tmptrans.GetComponent(typeof(MenuToMap)) as MenuToMap).GUIPositions=PlayGUIPositions;
-		(tmptrans.GetComponent(typeof(MenuToMap)) as MenuToMap).GUIColor=GUIColors[ActiveGUIColor];
-		(tmptrans.GetComponent(typeof(MenuToMap)) as MenuToMap).GUISizes=PlayGUISizes;
-		(tmptrans.GetComponent(typeof(MenuToMap)) as MenuToMap).AdsRemoved=AdsRemoved;
+			tmptrans.GetComponent<MenuToMap>().ItemNamesEnabled[i]=AllCustomizations[i].Custom[Selected[i]].name;
+		tmptrans.GetComponent<MenuToMap>().ItemNamesEnabled[i]=PartsBody[ActivePartsBody].name;
+		tmptrans.GetComponent<MenuToMap>().ChallengeBoard=ChallengeBoard;
+		tmptrans.GetComponent<MenuToMap>().GameMode=CurrentGameMode;	
+		tmptrans.GetComponent<MenuToMap>().GUIPositions=PlayGUIPositions;
+		tmptrans.GetComponent<MenuToMap>().GUIColor=GUIColors[ActiveGUIColor];
+		tmptrans.GetComponent<MenuToMap>().GUISizes=PlayGUISizes;
+		tmptrans.GetComponent<MenuToMap>().AdsRemoved=AdsRemoved;
 		if (Commercial)
-			(tmptrans.GetComponent(typeof(MenuToMap)) as MenuToMap).Commercial=Commercial.gameObject;
+			tmptrans.GetComponent<MenuToMap>().Commercial=Commercial.gameObject;
 	}
 	/// <summary>
 	/// Parses Color.ToString output, for example "RGBA(1.000, 0.500, 0.000, 1.000)" into (1, 0.5,

@@ -272,7 +272,7 @@ public class MenuToMap : MonoBehaviour
 		{
 			GameObject tmp = GameObject.Find("CustomMap");
 			if (tmp)
-				this.StartCoroutine(((CreateCostumMapScript)tmp.GetComponent(typeof(CreateCostumMapScript))).Playable());
+				this.StartCoroutine(tmp.GetComponent<CreateCostumMapScript>().Playable());
 		}
 
 		this.LoadProgress();
@@ -288,10 +288,10 @@ public class MenuToMap : MonoBehaviour
 		if (SpawnObj)
 		{
 			this.RightPlace = true;
-			this.player = ((GameObject)GameObject.Instantiate(this.PlayerPfb, SpawnObj.position,SpawnObj.rotation)).transform;
-			((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).GUIPositions = this.GUIPositions;
-			((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).GUIColor = this.GUIColor;
-			((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).GUISizes = this.GUISizes;
+			this.player = GameObject.Instantiate(this.PlayerPfb, SpawnObj.position,SpawnObj.rotation).transform;
+			this.player.GetComponent<PlayerScript>().GUIPositions = this.GUIPositions;
+			this.player.GetComponent<PlayerScript>().GUIColor = this.GUIColor;
+			this.player.GetComponent<PlayerScript>().GUISizes = this.GUISizes;
 			if (this.GameMode == 1)
 			{
 				this.SkateParent = GameObject.Find("SKATE-Parent");
@@ -300,11 +300,11 @@ public class MenuToMap : MonoBehaviour
 			GameObject iscam = GameObject.FindWithTag("MainCamera");
 			Transform cam = null;
 			if (!iscam)
-				cam = ((GameObject)GameObject.Instantiate(this.MainCamPfb,SpawnObj.position,SpawnObj.rotation)).transform;
+				cam = GameObject.Instantiate(this.MainCamPfb,SpawnObj.position,SpawnObj.rotation).transform;
 			else
 				cam = iscam.transform;
-			((SmoothFollow)cam.GetComponent(typeof(SmoothFollow))).target = this.player;
-			this.Sounds = (SoundScript)this.player.Find("Sounds").GetComponent(typeof(SoundScript));
+			cam.GetComponent<SmoothFollow>().target = this.player;
+			this.Sounds = this.player.Find("Sounds").GetComponent<SoundScript>();
 			Transform Model = this.player.Find(MenuToMap.ModelName);
 			// SetActive runs in the loop step, after the empty test. Names are enabled up to the
 			// first empty entry, and that entry ends the list.
@@ -380,7 +380,7 @@ public class MenuToMap : MonoBehaviour
 		if (this.GameMode == 1)
 		{
 			// Distance to the spot the rider is currently working on, not the spawn point.
-			float Dist = Vector3.Distance(this.player.transform.position, ((SkateParentScript)this.SkateParent.GetComponent(typeof(SkateParentScript))).SkateSpots[this.SkateCurrentSpotInt].position);
+			float Dist = Vector3.Distance(this.player.transform.position, this.SkateParent.GetComponent<SkateParentScript>().SkateSpots[this.SkateCurrentSpotInt].position);
 			// Within 18 units of the current spot the rider stays where he fell; farther away he
 			// is put back on the spot.
 			if (Dist > 18F)
@@ -393,7 +393,7 @@ public class MenuToMap : MonoBehaviour
 			// Five letters spell S-K-A-T-E and end the game as a loss.
 			if (this.SkateLetters >= 5)
 			{
-				((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).enabled = false;
+				this.player.GetComponent<PlayerScript>().enabled = false;
 				this.TimeUp = true;
 				this.SkateRecord();
 			}
@@ -407,7 +407,7 @@ public class MenuToMap : MonoBehaviour
 	{
 		yield return new WaitForSeconds(wait);
 		this.ShowFreeModeAd = 1;
-		((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).enabled = false;
+		this.player.GetComponent<PlayerScript>().enabled = false;
 		Time.timeScale = 0F;
 	}
 
@@ -415,13 +415,13 @@ public class MenuToMap : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.3F);
 		this.SkateGUIShow = 1F;
-		((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).enabled = false;
+		this.player.GetComponent<PlayerScript>().enabled = false;
 	}
 
 	public virtual void ContractWindow()
 	{
 		this.SkateGUIShow = 0.3F;
-		((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).enabled = true;
+		this.player.GetComponent<PlayerScript>().enabled = true;
 	}
 
 	public virtual void AddPoints(int val, int trickline)
@@ -447,7 +447,7 @@ public class MenuToMap : MonoBehaviour
 			// landing, so each line is judged on its own.
 			if (this.LastTricksText.Equals(this.SkateCurrentTrickText))
 			{
-				((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).Speed = 0.1F;
+				this.player.GetComponent<PlayerScript>().Speed = 0.1F;
 				this.StartCoroutine(this.ExpandWindow());
 				if (this.SkateCurrentTrickInt < MenuToMap.SkateMaxTricks)
 				{
@@ -465,7 +465,7 @@ public class MenuToMap : MonoBehaviour
 					// Moves the index past the last trick so SkateRecord counts the final trick
 					// too.
 					this.SkateCurrentTrickInt++;
-					((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).enabled = false;
+					this.player.GetComponent<PlayerScript>().enabled = false;
 					this.SkateRecord();
 					this.TimeUp = true;
 				}
@@ -592,7 +592,7 @@ public class MenuToMap : MonoBehaviour
 				}
 				this.ShowQuit = !this.ShowQuit;
 				this.Sounds.GamePaused(this.ShowQuit);
-				((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).enabled = !this.ShowQuit;
+				this.player.GetComponent<PlayerScript>().enabled = !this.ShowQuit;
 				if (this.ShowQuit)
 					Time.timeScale = 0F;
 				else
@@ -607,7 +607,7 @@ public class MenuToMap : MonoBehaviour
 			{
 				// While the player's PointsLabel is set the run does not end. The clock holds at
 				// 00:00 and this check repeats each frame until the label clears.
-				if (((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).PointsLabel)
+				if (this.player.GetComponent<PlayerScript>().PointsLabel)
 				{
 					this.TimeLeft = 0;
 					this.TimeString = "00:00";
@@ -616,10 +616,10 @@ public class MenuToMap : MonoBehaviour
 				this.DoneFlag = true;
 				this.TimeUp = true;
 				this.Sounds.GamePaused(true);
-				((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).enabled = false;
+				this.player.GetComponent<PlayerScript>().enabled = false;
 				// Freezes the rider and the animation behind the results screen.
 				this.player.GetComponent<Rigidbody>().isKinematic = true;
-				((Animator)((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).Model.GetComponent(typeof(Animator))).speed = 0F;
+				this.player.GetComponent<PlayerScript>().Model.GetComponent<Animator>().speed = 0F;
 				// Must run before the run's points are added to AcumTotal, or the skill-point
 				// check would count them twice.
 				this.LoadProgress();
@@ -715,9 +715,9 @@ public class MenuToMap : MonoBehaviour
 
 	public virtual void LoadSkatePlayerPos()
 	{
-		this.player.position = ((SkateParentScript)this.SkateParent.GetComponent(typeof(SkateParentScript))).SkateSpots[this.SkateCurrentSpotInt].position;
-		this.player.rotation = ((SkateParentScript)this.SkateParent.GetComponent(typeof(SkateParentScript))).SkateSpots[this.SkateCurrentSpotInt].rotation;
-		((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).ResetPlayer();
+		this.player.position = this.SkateParent.GetComponent<SkateParentScript>().SkateSpots[this.SkateCurrentSpotInt].position;
+		this.player.rotation = this.SkateParent.GetComponent<SkateParentScript>().SkateSpots[this.SkateCurrentSpotInt].rotation;
+		this.player.GetComponent<PlayerScript>().ResetPlayer();
 		// The respawn point follows the current spot, so Go to RP returns there.
 		Transform tmp = GameObject.Find("SpawnPos").transform;
 		tmp.position = this.player.position;
@@ -728,7 +728,7 @@ public class MenuToMap : MonoBehaviour
 	{
 		// Each AllTricks row holds up to three trick names. Empty second and third entries are
 		// left out, matching how TrickNameReleased joins names.
-		this.SkateCurrentTrickArray = ((SKATEScript)((SkateParentScript)this.SkateParent.GetComponent(typeof(SkateParentScript))).SkateSpots[this.SkateCurrentSpotInt].GetComponent(typeof(SKATEScript))).AllTricks[this.SkateCurrentTrickInt];
+		this.SkateCurrentTrickArray = this.SkateParent.GetComponent<SkateParentScript>().SkateSpots[this.SkateCurrentSpotInt].GetComponent<SKATEScript>().AllTricks[this.SkateCurrentTrickInt];
 		this.SkateCurrentTrickText = this.SkateCurrentTrickArray[0];
 		if (this.SkateCurrentTrickArray[1] != string.Empty)
 			this.SkateCurrentTrickText = this.SkateCurrentTrickText + ("\r\n" + this.SkateCurrentTrickArray[1]);
@@ -945,7 +945,7 @@ public class MenuToMap : MonoBehaviour
 						if (!this.AdsRemoved)
 							if (this.Commercial)
 								this.Commercial.SendMessage("DestroyInterstitial");
-						((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).enabled = true;
+						this.player.GetComponent<PlayerScript>().enabled = true;
 						Time.timeScale = 1F;
 						// TimePlayed counts again from the moment play resumes.
 						this.TimePlayed = 0;
@@ -995,7 +995,7 @@ public class MenuToMap : MonoBehaviour
 								// The time scale is restored before loading, because a value of 0
 								// from the pause would carry over to the next scene.
 								Time.timeScale = 1F;
-								((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).enabled = true;
+								this.player.GetComponent<PlayerScript>().enabled = true;
 								if (!this.AdsRemoved)
 								{
 									if (this.Commercial)
@@ -1016,7 +1016,7 @@ public class MenuToMap : MonoBehaviour
 								this.ShowQuit = false;
 								Time.timeScale = 1F;
 								this.Sounds.GamePaused(false);
-								((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).enabled = true;
+								this.player.GetComponent<PlayerScript>().enabled = true;
 							}
 							if (this.QuitTo == 3)
 							{
@@ -1024,7 +1024,7 @@ public class MenuToMap : MonoBehaviour
 								Transform ReSpawn = GameObject.Find("SpawnPos").transform;
 								// Fall starts before the move; StartCoroutine runs it up to its
 								// first yield at once.
-								this.StartCoroutine(((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).Fall(false));
+								this.StartCoroutine(this.player.GetComponent<PlayerScript>().Fall(false));
 								this.player.position = ReSpawn.position;
 								this.player.rotation = ReSpawn.rotation;
 								// Tricks begun before the teleport must not count toward the
@@ -1033,7 +1033,7 @@ public class MenuToMap : MonoBehaviour
 								this.ShowQuit = false;
 								Time.timeScale = 1F;
 								this.Sounds.GamePaused(false);
-								((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).enabled = true;
+								this.player.GetComponent<PlayerScript>().enabled = true;
 							}
 						}
 						if (GUI.Button(new Rect(Screen.width * 0.51F, Screen.height * 0.55F, Screen.width * 0.18F, Screen.height * 0.1F), "No"))
@@ -1065,7 +1065,7 @@ public class MenuToMap : MonoBehaviour
 							this.ShowTrickList = true;
 						GUI.Label(new Rect(Screen.width * 0.31F, Screen.height * 0.4F, Screen.width * 0.38F, Screen.height * 0.1F), "Respawn Position (RP)");
 						// Setting the respawn point is only offered while the rider is grounded.
-						if (((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).Grounded == false)
+						if (this.player.GetComponent<PlayerScript>().Grounded == false)
 							GUI.enabled = false;
 						if (GUI.Button(new Rect(Screen.width * 0.31F, Screen.height * 0.5F, Screen.width * 0.19F, Screen.height * 0.1F), "Set RP"))
 							this.QuitTo = 2;
@@ -1079,7 +1079,7 @@ public class MenuToMap : MonoBehaviour
 							this.QuitTo = 1;
 						if (GUI.Button(new Rect(Screen.width * 0.5F, Screen.height * 0.75F, Screen.width * 0.19F, Screen.height * 0.1F), "Resume"))
 						{
-							((PlayerScript)this.player.GetComponent(typeof(PlayerScript))).enabled = true;
+							this.player.GetComponent<PlayerScript>().enabled = true;
 							this.ShowQuit = false;
 							Time.timeScale = 1F;
 							this.Sounds.GamePaused(false);

@@ -74,7 +74,7 @@ public class PlayerScript : MonoBehaviour {
 	float LineManual, LineGrind, LineSpin, LineGrab;
 
 	public void Start () {
-		Carrier=(MenuToMap)GameObject.Find("MenuToMapPfb(Clone)").GetComponent(typeof(MenuToMap));
+		Carrier=GameObject.Find("MenuToMapPfb(Clone)").GetComponent<MenuToMap>();
 		ControlWith=PlayerPrefs.GetInt("ControlWith");
 		ToFlyOut=PlayerPrefs.GetInt("ToFlyOut");
 		IsCamFirstPerson=PlayerPrefs.GetInt("IsCamFirstPerson");
@@ -94,7 +94,7 @@ public class PlayerScript : MonoBehaviour {
 		Ramps=GameObject.FindGameObjectsWithTag("Ramp");
 
 		Cam=GameObject.FindWithTag("MainCamera").transform;
-		SmoothFollow follow=(SmoothFollow)Cam.GetComponent(typeof(SmoothFollow));
+		SmoothFollow follow=Cam.GetComponent<SmoothFollow>();
 		if (IsCamFirstPerson==1)
 			follow.enabled=false;
 		else{
@@ -372,7 +372,7 @@ public class PlayerScript : MonoBehaviour {
 		if (!hard)
 			yield break;
 		Falling=true;
-		GameObject ragdoll=(GameObject)GameObject.Instantiate(RagDollPfb,transform.position,transform.rotation);
+		GameObject ragdoll=GameObject.Instantiate(RagDollPfb,transform.position,transform.rotation);
 		Model.gameObject.SetActive(false);
 		yield return new WaitForSeconds(2);
 		if (ragdoll)
