@@ -239,12 +239,9 @@ public class MenuScript : MonoBehaviour {
 		Model=AllCustomizations[0].Custom[0].root;
 		// Screens narrower than 3:2, such as 4:3 (1.33), move the model 0.12 units along -x.
 		if ((float)Screen.width/Screen.height<1.5f){
-			float tmp;
-			tmp=Model.position.x-0.12f;
-			Vector3 tmpvar;
-			tmpvar=Model.position;
-			tmpvar.x=tmp;
-			Model.position=tmpvar;
+			Vector3 pos=Model.position;
+			pos.x-=0.12f;
+			Model.position=pos;
 		}
 		// Selected must be loaded before EnableDisable reads it.
 		LoadCustomization();
@@ -255,13 +252,11 @@ public class MenuScript : MonoBehaviour {
 		IsCamFirstPerson=PlayerPrefs.GetInt("IsCamFirstPerson");
 		// In Buttons mode (ControlWith 1), elements 6 and 7 are shown both on the ground and in
 		// the air; with Tilt they are hidden.
-		bool tmpbool=false;
-		if (ControlWith==1)
-			tmpbool=true;
-		ShownWhileGrounded[6]=tmpbool;
-		ShownWhileGrounded[7]=tmpbool;
-		ShownWhileInAir[6]=tmpbool;
-		ShownWhileInAir[7]=tmpbool;
+		bool buttons=ControlWith==1;
+		ShownWhileGrounded[6]=buttons;
+		ShownWhileGrounded[7]=buttons;
+		ShownWhileInAir[6]=buttons;
+		ShownWhileInAir[7]=buttons;
 		
 		LoadGUI();
 		
@@ -345,8 +340,7 @@ public class MenuScript : MonoBehaviour {
 					BinaryFormatter bf = new BinaryFormatter();
 					bf.Binder = new SaveClassBinder();
             			file = File.Open(Application.persistentDataPath + "/PlayerData.dat", FileMode.Open);
-						SaveClass j=new SaveClass();
-            				j = (SaveClass)bf.Deserialize(file);
+						SaveClass j=(SaveClass)bf.Deserialize(file);
 						val2=j.NoAds;
             				file.Close();
 					if (val2){
@@ -398,11 +392,11 @@ public class MenuScript : MonoBehaviour {
 		}
 		else{
 			Vector2[] positions=new Vector2[16];
-			string[] strs=str.Split("-"[0]);
+			string[] strs=str.Split('-');
 			// A string with fewer than 16 pairs only overwrites the leading entries; the rest keep
 			// their current values.
 			for (int i=0;i<strs.Length;i++){
-				string[] strs2=strs[i].Split(","[0]);
+				string[] strs2=strs[i].Split(',');
 				positions[i].x=float.Parse(strs2[0],System.Globalization.CultureInfo.InvariantCulture);
 				positions[i].y=float.Parse(strs2[1],System.Globalization.CultureInfo.InvariantCulture);
 			}
@@ -1112,8 +1106,7 @@ public class MenuScript : MonoBehaviour {
 		GUI.Label(new Rect(Screen.width*0.13f,Screen.height*0.4f,Screen.width*0.38f,Screen.height*0.4f),"The new game includes: "+"\r\n"+
 			"- Massive graphics upgrade! "+"\r\n"+"- Massive physics upgrade! "+"\r\n"+
 			"- More customization options for charactes and bikes! "+"\r\n"+"- 3 brand new maps! "+"\r\n"+"- And so much more!");
-		int i=0;
-		if (GUI.Button(new Rect(Screen.width*0.5f,Screen.height*0.2f,Screen.height*0.6f,Screen.height*0.6f),NewGamePic[i],GUIStyle.none)){
+		if (GUI.Button(new Rect(Screen.width*0.5f,Screen.height*0.2f,Screen.height*0.6f,Screen.height*0.6f),NewGamePic[0],GUIStyle.none)){
 			ShowNewGame=0;
 			Application.OpenURL(NewGameLinkAndroid);
 		}
@@ -1237,7 +1230,6 @@ public class MenuScript : MonoBehaviour {
 				GUI.skin.label.fontSize=(int)(Screen.width*0.028f);
 			}
 			if (ShowNewControls>0){
-				string str=string.Empty;
 				GUI.Box(new Rect(Screen.width*0.3f,Screen.height*0.15f,Screen.width*0.4f,Screen.height*0.8f),string.Empty);
 				if (ShowNewControls==1){
 					GUI.Label(new Rect(Screen.width*0.32f,Screen.height*0.2f,Screen.width*0.36f,Screen.height*0.5f),"First Person Camera"+"\r\n\r\n"+
@@ -1487,7 +1479,6 @@ public class MenuScript : MonoBehaviour {
 						if (!ShowQuit)
 							GUI.enabled=true;
 						
-						Color tmpc=GUI.color;
 						GUI.Label(new Rect(Screen.width*0.125f,Screen.height*0.562f,Screen.width*0.35f,Screen.height*0.1f),HighScoreText);
 						if (GUI.Button(new Rect(Screen.width*0.15f,Screen.height*0.67f,Screen.width*0.3f,Screen.height*0.09f),"More..")){
 							GetComponent<AudioSource>().Play();
@@ -1878,7 +1869,7 @@ public class MenuScript : MonoBehaviour {
 						GUI.skin.label.fontSize=(int)(Screen.width*0.028f);
 						GUI.skin.label.alignment=TextAnchor.UpperCenter;
 						GUI.Label(new Rect(Screen.width*PlayGUIPositions[15].x,Screen.height*PlayGUIPositions[15].y,Screen.width*PlayGUISizes[15].x,Screen.height*PlayGUISizes[15].y),"Bonuses");
-						GUI.skin.label.alignment=tmpanchor;GUI.skin.label.alignment=tmpanchor;
+						GUI.skin.label.alignment=tmpanchor;
 							GUI.color=tmpguicol;
 						GUI.skin.label.fontSize=tmpfont;
 					
@@ -1991,15 +1982,13 @@ public class MenuScript : MonoBehaviour {
 							if (tmpf>2)
 								alpha=3-tmpf;
 
-							float val=alpha;
 							Color tmpclr=GUI.color;
-							tmpclr.a=val;
+							tmpclr.a=alpha;
 							GUI.color=tmpclr;
 							GUI.Label(new Rect(Screen.width*0.3f,Screen.height*0.35f,Screen.width*0.4f,Screen.height*0.2f),"Drag GUI elements to move them");
 							// Restores full alpha for whatever is drawn after.
-							float val2=1f;
 							Color tmpclr2=GUI.color;
-							tmpclr2.a=val2;
+							tmpclr2.a=1f;
 							GUI.color=tmpclr2;
 							
 						}
@@ -2051,7 +2040,7 @@ public class MenuScript : MonoBehaviour {
 						GUI.Label(new Rect(Screen.width*0.1f,Screen.height*0.21f,Screen.width*0.4f,Screen.height*0.1f),"Challenges Completed "+ChallengesCompleted+"/25");
 						float n=Screen.height*0.32f;
 						for (int i=0;i<ChallengeBoard.Length;i++){
-							string[] challsplit=ChallengeTexts[i].Split("#"[0]);
+							string[] challsplit=ChallengeTexts[i].Split('#');
 							if (ChallengeBoard[i]<5)
 								GUI.Label(new Rect(Screen.width*0.1f,n-Screen.height*0.03f,Screen.width*0.4f,Screen.height*0.1f),challsplit[0]+ChallengeVals[i][ChallengeBoard[i]]+challsplit[1]);
 							else
@@ -2207,10 +2196,9 @@ public class MenuScript : MonoBehaviour {
 				GUI.enabled=false;
 			if (GUI.Button(new Rect(Screen.width*0.505f,height,Screen.height*0.1f,Screen.height*0.1f),colorPicker)){
 				GetComponent<AudioSource>().Play();
-				int tmpnr=34;
+				Showing=34;
 				if (i==3)
-					tmpnr=35;
-				Showing=tmpnr;
+					Showing=35;
 			}
 			GUI.enabled=true;
 		}
@@ -2268,7 +2256,7 @@ public class MenuScript : MonoBehaviour {
 	public Color StringToColor(string val){
 		val=val.Replace("RGBA(",string.Empty);
 		val=val.Replace(")",string.Empty);
-		string[] items=val.Split(","[0]);
+		string[] items=val.Split(',');
 		Color tmpc=new Color();
 		for (int i=0;i<4;i++)
 			tmpc[i]=float.Parse(items[i],System.Globalization.CultureInfo.InvariantCulture);

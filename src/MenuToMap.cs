@@ -324,12 +324,11 @@ public class MenuToMap : MonoBehaviour
 	/// </summary>
 	public virtual void InitializeThis()
 	{
-		int ZeroPoints = 0;
 		this.TimeUp = false;
 		this.RightPlace = false;
 		this.ShowQuit = false;
 		this.TimeLeft = 150F;
-		this.PointsEarned = (int)((float)ZeroPoints);
+		this.PointsEarned = 0;
 		this.PointsEarnedText = "0";
 		this.BeatRecord = false;
 		this.QuitTo = 0;
@@ -496,7 +495,7 @@ public class MenuToMap : MonoBehaviour
 		{
 			this.Sounds.OneSound(3);
 			// The text must hold exactly one '#'. The tier value goes between the two halves.
-			textspl = MenuToMap.ChallengeTexts[0].Split("#"[0]);
+			textspl = MenuToMap.ChallengeTexts[0].Split('#');
 			this.ChallengeCompleted = textspl[0] + MenuToMap.ChallengeVals[0][this.ChallengeBoard[0]] + textspl[1];
 			this.ChallengePoints = (this.ChallengeBoard[0] + 1) * 1000;
 			this.ChallengePointsAll += this.ChallengePoints;
@@ -511,7 +510,7 @@ public class MenuToMap : MonoBehaviour
 		if (this.ChallengeBoard[1] < 5 && slide > MenuToMap.ChallengeVals[1][this.ChallengeBoard[1]])
 		{
 			this.Sounds.OneSound(3);
-			textspl = MenuToMap.ChallengeTexts[1].Split("#"[0]);
+			textspl = MenuToMap.ChallengeTexts[1].Split('#');
 			this.ChallengeCompleted = textspl[0] + MenuToMap.ChallengeVals[1][this.ChallengeBoard[1]] + textspl[1];
 			this.ChallengePoints = (ChallengeBoard[1] + 1) * 1000;
 			this.ChallengePointsAll += this.ChallengePoints;
@@ -525,7 +524,7 @@ public class MenuToMap : MonoBehaviour
 		if (this.ChallengeBoard[2] < 5 && flip > MenuToMap.ChallengeVals[2][this.ChallengeBoard[2]] - 89F)
 		{
 			this.Sounds.OneSound(3);
-			textspl = MenuToMap.ChallengeTexts[2].Split("#"[0]);
+			textspl = MenuToMap.ChallengeTexts[2].Split('#');
 			this.ChallengeCompleted = textspl[0] + MenuToMap.ChallengeVals[2][this.ChallengeBoard[2]] + textspl[1];
 			this.ChallengePoints = (ChallengeBoard[2] + 1) * 1000;
 			this.ChallengePointsAll += this.ChallengePoints;
@@ -537,7 +536,7 @@ public class MenuToMap : MonoBehaviour
 		if (this.ChallengeBoard[3] < 5 && grab > MenuToMap.ChallengeVals[3][this.ChallengeBoard[3]])
 		{
 			this.Sounds.OneSound(3);
-			textspl = MenuToMap.ChallengeTexts[3].Split("#"[0]);
+			textspl = MenuToMap.ChallengeTexts[3].Split('#');
 			this.ChallengeCompleted = textspl[0] + MenuToMap.ChallengeVals[3][this.ChallengeBoard[3]] + textspl[1];
 			this.ChallengePoints = (ChallengeBoard[3] + 1) * 1000;
 			this.ChallengePointsAll += this.ChallengePoints;
@@ -549,7 +548,7 @@ public class MenuToMap : MonoBehaviour
 		if (this.ChallengeBoard[4] < 5 && combo > MenuToMap.ChallengeVals[4][this.ChallengeBoard[4]])
 		{
 			this.Sounds.OneSound(3);
-			textspl = MenuToMap.ChallengeTexts[4].Split("#"[0]);
+			textspl = MenuToMap.ChallengeTexts[4].Split('#');
 			this.ChallengeCompleted = textspl[0] + MenuToMap.ChallengeVals[4][this.ChallengeBoard[4]] + textspl[1];
 			this.ChallengePoints = (ChallengeBoard[4] + 1) * 1000;
 			this.ChallengePointsAll += this.ChallengePoints;

@@ -406,7 +406,7 @@ public class PlayerScript : MonoBehaviour {
 		GUI.skin.label.fontSize=(int)(Screen.width*0.028f);
 		if (PointsLabel){
 			GUI.color=Color.green;
-			GUI.Label(LabelRect(12),(LinePoints).ToString());
+			GUI.Label(LabelRect(12),LinePoints.ToString());
 		}
 		GUI.color=GUIColor;
 		GUI.Label(LabelRect(13),TrickName);
