@@ -771,24 +771,23 @@ public class MenuScript : MonoBehaviour {
 				// Positions grow downward while mouse y grows upward, hence the subtraction. X is
 				// clamped so position plus width stays within 1.
 				Vector2 delta=GetDeltaPercent();
-				float tmp;
-				tmp=PlayGUIPositions[DragTexture-1].x+delta.x;
-				if (tmp<0)
-					tmp=0;
-				if (tmp+PlayGUISizes[DragTexture-1].x>1)
-					tmp=1-PlayGUISizes[DragTexture-1].x;
-				PlayGUIPositions[DragTexture-1].x=tmp;
-				tmp=PlayGUIPositions[DragTexture-1].y-delta.y;
-				if (tmp<0)
-					tmp=0;
+				float pos=PlayGUIPositions[DragTexture-1].x+delta.x;
+				if (pos<0)
+					pos=0;
+				if (pos+PlayGUISizes[DragTexture-1].x>1)
+					pos=1-PlayGUISizes[DragTexture-1].x;
+				PlayGUIPositions[DragTexture-1].x=pos;
+				pos=PlayGUIPositions[DragTexture-1].y-delta.y;
+				if (pos<0)
+					pos=0;
 				// Height is stored as a fraction of width, so it is converted to a fraction of
 				// height before clamping. On 1920x1080 a size of 0.1 covers about 0.178 of the
 				// height, so y stops at about 0.822.
 				float fw=Screen.width;
-				if (tmp+PlayGUISizes[DragTexture-1].y*(fw/Screen.height)>1)
-					tmp=1-PlayGUISizes[DragTexture-1].y*(fw/Screen.height);
+				if (pos+PlayGUISizes[DragTexture-1].y*(fw/Screen.height)>1)
+					pos=1-PlayGUISizes[DragTexture-1].y*(fw/Screen.height);
 				
-				PlayGUIPositions[DragTexture-1].y=tmp;
+				PlayGUIPositions[DragTexture-1].y=pos;
 				
 			}
 		
@@ -868,9 +867,9 @@ public class MenuScript : MonoBehaviour {
 		}
 		// The board shape comes from prefs, not from ActivePartsBody, so an unsaved shape change
 		// is undone.
-		int tmpface=PlayerPrefs.GetInt("PartsBody");
+		int savedShape=PlayerPrefs.GetInt("PartsBody");
 		for (int i=0;i<PartsBody.Length;i++){
-			if (i==tmpface)
+			if (i==savedShape)
 				PartsBody[i].SetActive(true);
 			else
 				PartsBody[i].SetActive(false);
@@ -1201,8 +1200,8 @@ public class MenuScript : MonoBehaviour {
 		GUI.skin.horizontalSliderThumb.fixedHeight=Screen.height*0.05f;
 		
 		// This is the skin's own Label style, so the alignment change applies to every label.
-		GUIStyle tmpgui=GUI.skin.GetStyle("Label");
-		tmpgui.alignment=TextAnchor.UpperCenter;
+		GUIStyle labelStyle=GUI.skin.GetStyle("Label");
+		labelStyle.alignment=TextAnchor.UpperCenter;
 		// Priority: the new-game notice, then the full-page ad, then the regular menu.
 		if (ShowNewGame==1){
 			ShowNewGameAd(1);
@@ -1841,14 +1840,14 @@ public class MenuScript : MonoBehaviour {
 					}
 					
 					if (Showing==105){
-						bool[] tmpbool=ShownWhileGrounded;	
+						bool[] shown=ShownWhileGrounded;	
 						if (!GUIGrounded)
-							tmpbool=ShownWhileInAir;
+							shown=ShownWhileInAir;
 						
 						// Only the first 10 elements are textures; 10–15 are drawn as sample
 						// labels below.
 						for (int i=0;i<10;i++){
-							if (tmpbool[i])
+							if (shown[i])
 								GUI.DrawTexture(new Rect(Screen.width*PlayGUIPositions[i].x,Screen.height*PlayGUIPositions[i].y,Screen.width*PlayGUISizes[i].x,Screen.width*PlayGUISizes[i].y),PlayGUITextures[i]);
 						}
 						int tmpfont=GUI.skin.label.fontSize;
@@ -1970,17 +1969,17 @@ public class MenuScript : MonoBehaviour {
 							// holds until 0.5 s remain, then falls to 0.5 and disappears.
 							float alpha=0;
 
-							float tmpf=ShowMoveLabelTime-Time.time;
+							float timeLeft=ShowMoveLabelTime-Time.time;
 							
-							if (tmpf<0.5f){
-								alpha=0.5f+tmpf;
+							if (timeLeft<0.5f){
+								alpha=0.5f+timeLeft;
 							}
 							
-							if (tmpf>=0.5f && tmpf<=2)
+							if (timeLeft>=0.5f && timeLeft<=2)
 								alpha=1;
 							
-							if (tmpf>2)
-								alpha=3-tmpf;
+							if (timeLeft>2)
+								alpha=3-timeLeft;
 
 							Color tmpclr=GUI.color;
 							tmpclr.a=alpha;
@@ -2067,21 +2066,21 @@ public class MenuScript : MonoBehaviour {
 					else{
 						if (WhatToShowOnQuit==0){	
 							GUI.skin.label.fontSize=(int)(Screen.width*0.04f);
-							GUI.Label(new Rect(Screen.width*0.1f,Screen.height*0.12f,Screen.width*0.8f,Screen.height*0.2f),"Have you tried all the Extreme Freestyle games?",tmpgui);
+							GUI.Label(new Rect(Screen.width*0.1f,Screen.height*0.12f,Screen.width*0.8f,Screen.height*0.2f),"Have you tried all the Extreme Freestyle games?",labelStyle);
 							GUI.skin.label.fontSize=(int)(Screen.width*0.028f);
 							GUI.DrawTexture(new Rect(Screen.width*0.1f,Screen.height*0.3f,Screen.width*0.2f,Screen.width*0.2f),OtherGameTexts[0]);
-							GUI.Label(new Rect(Screen.width*0.075f,Screen.height*0.65f,Screen.width*0.25f,Screen.height*0.2f),"Scooter Freestyle Extreme 3D",tmpgui);
+							GUI.Label(new Rect(Screen.width*0.075f,Screen.height*0.65f,Screen.width*0.25f,Screen.height*0.2f),"Scooter Freestyle Extreme 3D",labelStyle);
 							
 							GUI.DrawTexture(new Rect(Screen.width*0.4f,Screen.height*0.3f,Screen.width*0.2f,Screen.width*0.2f),OtherGameTexts[1]);
-							GUI.Label(new Rect(Screen.width*0.375f,Screen.height*0.65f,Screen.width*0.25f,Screen.height*0.2f),"Inline Freestyle Extreme 3D",tmpgui);
+							GUI.Label(new Rect(Screen.width*0.375f,Screen.height*0.65f,Screen.width*0.25f,Screen.height*0.2f),"Inline Freestyle Extreme 3D",labelStyle);
 							
 							GUI.DrawTexture(new Rect(Screen.width*0.7f,Screen.height*0.3f,Screen.width*0.2f,Screen.width*0.2f),OtherGameTexts[2]);
-							GUI.Label(new Rect(Screen.width*0.675f,Screen.height*0.65f,Screen.width*0.25f,Screen.height*0.2f),"BMX Freestyle Extreme 3D",tmpgui);
+							GUI.Label(new Rect(Screen.width*0.675f,Screen.height*0.65f,Screen.width*0.25f,Screen.height*0.2f),"BMX Freestyle Extreme 3D",labelStyle);
 							
-							Texture2D tmp=null;
+							Texture2D checkbox=null;
 							if (DontShowOtherGames==1)
-								tmp=CheckBoxYes;
-							if (GUI.Button(new Rect(Screen.width*0.017f,Screen.height*0.8f,Screen.height*0.08f,Screen.height*0.08f),tmp)){
+								checkbox=CheckBoxYes;
+							if (GUI.Button(new Rect(Screen.width*0.017f,Screen.height*0.8f,Screen.height*0.08f,Screen.height*0.08f),checkbox)){
 								if (DontShowOtherGames==0)
 									DontShowOtherGames=1;
 								else
@@ -2094,22 +2093,22 @@ public class MenuScript : MonoBehaviour {
 						}
 						if (WhatToShowOnQuit==1){
 							GUI.skin.label.fontSize=(int)(Screen.width*0.04f);
-							GUI.Label(new Rect(Screen.width*0.1f,Screen.height*0.12f,Screen.width*0.8f,Screen.height*0.2f),"Have you tried the Freestyle Mountain games?",tmpgui);
+							GUI.Label(new Rect(Screen.width*0.1f,Screen.height*0.12f,Screen.width*0.8f,Screen.height*0.2f),"Have you tried the Freestyle Mountain games?",labelStyle);
 							GUI.skin.label.fontSize=(int)(Screen.width*0.028f);
 							
 							GUI.DrawTexture(new Rect(Screen.width*0.1f,Screen.height*0.3f,Screen.width*0.2f,Screen.width*0.2f),OtherGameTexts[3]);
-							GUI.Label(new Rect(Screen.width*0.075f,Screen.height*0.65f,Screen.width*0.25f,Screen.height*0.2f),"Snowboard Freestyle Mountain",tmpgui);
+							GUI.Label(new Rect(Screen.width*0.075f,Screen.height*0.65f,Screen.width*0.25f,Screen.height*0.2f),"Snowboard Freestyle Mountain",labelStyle);
 							
 							GUI.DrawTexture(new Rect(Screen.width*0.4f,Screen.height*0.3f,Screen.width*0.2f,Screen.width*0.2f),OtherGameTexts[4]);
-							GUI.Label(new Rect(Screen.width*0.375f,Screen.height*0.65f,Screen.width*0.25f,Screen.height*0.2f),"Snowscooter Freestyle Mountain",tmpgui);
+							GUI.Label(new Rect(Screen.width*0.375f,Screen.height*0.65f,Screen.width*0.25f,Screen.height*0.2f),"Snowscooter Freestyle Mountain",labelStyle);
 							
 							GUI.DrawTexture(new Rect(Screen.width*0.7f,Screen.height*0.3f,Screen.width*0.2f,Screen.width*0.2f),OtherGameTexts[5]);
-							GUI.Label(new Rect(Screen.width*0.675f,Screen.height*0.65f,Screen.width*0.25f,Screen.height*0.2f),"Ski Freestyle Mountain",tmpgui);
+							GUI.Label(new Rect(Screen.width*0.675f,Screen.height*0.65f,Screen.width*0.25f,Screen.height*0.2f),"Ski Freestyle Mountain",labelStyle);
 							
-							Texture2D tmp=null;
+							Texture2D checkbox=null;
 							if (DontShowSnow==1)
-								tmp=CheckBoxYes;
-							if (GUI.Button(new Rect(Screen.width*0.017f,Screen.height*0.8f,Screen.height*0.08f,Screen.height*0.08f),tmp)){
+								checkbox=CheckBoxYes;
+							if (GUI.Button(new Rect(Screen.width*0.017f,Screen.height*0.8f,Screen.height*0.08f,Screen.height*0.08f),checkbox)){
 								if (DontShowSnow==0)
 									DontShowSnow=1;
 								else
@@ -2120,16 +2119,16 @@ public class MenuScript : MonoBehaviour {
 						}
 						if (WhatToShowOnQuit==2){
 							GUI.skin.label.fontSize=(int)(Screen.width*0.04f);
-							GUI.Label(new Rect(Screen.width*0.1f,Screen.height*0.12f,Screen.width*0.8f,Screen.height*0.2f),"Rate your experience",tmpgui);
+							GUI.Label(new Rect(Screen.width*0.1f,Screen.height*0.12f,Screen.width*0.8f,Screen.height*0.2f),"Rate your experience",labelStyle);
 							GUI.skin.label.fontSize=(int)(Screen.width*0.028f);
 							GUI.DrawTexture(new Rect(Screen.width*0.1f,Screen.height*0.3f,Screen.width*0.25f,Screen.width*0.25f),ThisGameText);
-							GUI.Label(new Rect(Screen.width*0.35f,Screen.height*0.32f,Screen.width*0.55f,Screen.height*0.3f),"Enjoyed the game?",tmpgui);
-							GUI.Label(new Rect(Screen.width*0.35f,Screen.height*0.42f,Screen.width*0.55f,Screen.height*0.3f),"5-star ratings from you help us provide often and free updates!",tmpgui);
+							GUI.Label(new Rect(Screen.width*0.35f,Screen.height*0.32f,Screen.width*0.55f,Screen.height*0.3f),"Enjoyed the game?",labelStyle);
+							GUI.Label(new Rect(Screen.width*0.35f,Screen.height*0.42f,Screen.width*0.55f,Screen.height*0.3f),"5-star ratings from you help us provide often and free updates!",labelStyle);
 							GUI.DrawTexture(new Rect(Screen.width*0.4f,Screen.height*0.6f,Screen.width*0.5f,Screen.width*0.1f),FiveStars);
-							Texture2D tmp=null;
+							Texture2D checkbox=null;
 							if (DontShowRateMe==1)
-								tmp=CheckBoxYes;
-							if (GUI.Button(new Rect(Screen.width*0.017f,Screen.height*0.8f,Screen.height*0.08f,Screen.height*0.08f),tmp)){
+								checkbox=CheckBoxYes;
+							if (GUI.Button(new Rect(Screen.width*0.017f,Screen.height*0.8f,Screen.height*0.08f,Screen.height*0.08f),checkbox)){
 								if (DontShowRateMe==0)
 									DontShowRateMe=1;
 								else
@@ -2234,20 +2233,20 @@ public class MenuScript : MonoBehaviour {
 	/// banner to the map scene.
 	/// </summary>
 	public void SpawnMenuToMap(){
-		Transform tmptrans=GameObject.Instantiate(MenuToMapPfb,transform.position,transform.rotation).transform;
-		DontDestroyOnLoad(tmptrans);
+		Transform carrier=GameObject.Instantiate(MenuToMapPfb,transform.position,transform.rotation).transform;
+		DontDestroyOnLoad(carrier);
 		int i;
 		for (i=0;i<AllCustomizations.Length;i++)
-			tmptrans.GetComponent<MenuToMap>().ItemNamesEnabled[i]=AllCustomizations[i].Custom[Selected[i]].name;
-		tmptrans.GetComponent<MenuToMap>().ItemNamesEnabled[i]=PartsBody[ActivePartsBody].name;
-		tmptrans.GetComponent<MenuToMap>().ChallengeBoard=ChallengeBoard;
-		tmptrans.GetComponent<MenuToMap>().GameMode=CurrentGameMode;	
-		tmptrans.GetComponent<MenuToMap>().GUIPositions=PlayGUIPositions;
-		tmptrans.GetComponent<MenuToMap>().GUIColor=GUIColors[ActiveGUIColor];
-		tmptrans.GetComponent<MenuToMap>().GUISizes=PlayGUISizes;
-		tmptrans.GetComponent<MenuToMap>().AdsRemoved=AdsRemoved;
+			carrier.GetComponent<MenuToMap>().ItemNamesEnabled[i]=AllCustomizations[i].Custom[Selected[i]].name;
+		carrier.GetComponent<MenuToMap>().ItemNamesEnabled[i]=PartsBody[ActivePartsBody].name;
+		carrier.GetComponent<MenuToMap>().ChallengeBoard=ChallengeBoard;
+		carrier.GetComponent<MenuToMap>().GameMode=CurrentGameMode;	
+		carrier.GetComponent<MenuToMap>().GUIPositions=PlayGUIPositions;
+		carrier.GetComponent<MenuToMap>().GUIColor=GUIColors[ActiveGUIColor];
+		carrier.GetComponent<MenuToMap>().GUISizes=PlayGUISizes;
+		carrier.GetComponent<MenuToMap>().AdsRemoved=AdsRemoved;
 		if (Commercial)
-			tmptrans.GetComponent<MenuToMap>().Commercial=Commercial.gameObject;
+			carrier.GetComponent<MenuToMap>().Commercial=Commercial.gameObject;
 	}
 	/// <summary>
 	/// Parses Color.ToString output, for example "RGBA(1.000, 0.500, 0.000, 1.000)" into (1, 0.5,

@@ -270,9 +270,9 @@ public class MenuToMap : MonoBehaviour
 		}
 		if (BuildIndex == MenuToMap.LastLevel)
 		{
-			GameObject tmp = GameObject.Find("CustomMap");
-			if (tmp)
-				this.StartCoroutine(tmp.GetComponent<CreateCostumMapScript>().Playable());
+			GameObject CustomMap = GameObject.Find("CustomMap");
+			if (CustomMap)
+				this.StartCoroutine(CustomMap.GetComponent<CreateCostumMapScript>().Playable());
 		}
 
 		this.LoadProgress();
@@ -718,9 +718,9 @@ public class MenuToMap : MonoBehaviour
 		this.player.rotation = this.SkateParent.GetComponent<SkateParentScript>().SkateSpots[this.SkateCurrentSpotInt].rotation;
 		this.player.GetComponent<PlayerScript>().ResetPlayer();
 		// The respawn point follows the current spot, so Go to RP returns there.
-		Transform tmp = GameObject.Find("SpawnPos").transform;
-		tmp.position = this.player.position;
-		tmp.rotation = this.player.rotation;
+		Transform ReSpawn = GameObject.Find("SpawnPos").transform;
+		ReSpawn.position = this.player.position;
+		ReSpawn.rotation = this.player.rotation;
 	}
 
 	public virtual void LoadSkateTrickText()
@@ -818,15 +818,15 @@ public class MenuToMap : MonoBehaviour
 				// Seconds since the last letter: fade in over 0-1, full over 1-2, fade out over
 				// 2-3, hidden after 3. At 2.5 seconds alpha is 0.5. TimePlayed and SkateLetterTime
 				// both start at 0, so the letters also show for the first 3 seconds of a game.
-				float TrickAlpha = this.TimePlayed - this.SkateLetterTime;
+				float SinceLetter = this.TimePlayed - this.SkateLetterTime;
 				float Alpha = 0;
-				if (TrickAlpha <= 1)
-					Alpha = TrickAlpha;
-				if (TrickAlpha > 1 && TrickAlpha <= 2)
+				if (SinceLetter <= 1)
+					Alpha = SinceLetter;
+				if (SinceLetter > 1 && SinceLetter <= 2)
 					Alpha = 1;
-				if (TrickAlpha > 2 && TrickAlpha <= 3)
-					Alpha = 3 - TrickAlpha;
-				if (TrickAlpha <= 3)
+				if (SinceLetter > 2 && SinceLetter <= 3)
+					Alpha = 3 - SinceLetter;
+				if (SinceLetter <= 3)
 				{
 					Color OldColor = GUI.color;
 					GUI.color = Color.red;
